@@ -1,0 +1,8 @@
+/// <summary>
+/// Kinds of entity; Undefined is the default value.
+/// </summary>
+public enum eEntityType {
+	Undefined,
+	Ship,
+	Turret,
+}
