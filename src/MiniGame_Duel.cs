@@ -459,8 +459,8 @@ public class MiniGame_Duel : MonoBehaviour
 			m_PlayerOneReaction.text = m_PlayerOneReactionTime.ToString("f3");
 			m_PlayerTwoReaction.text = m_PlayerTwoReactionTime.ToString("f3");
 			
-			// Start the pre-drawing countdown
-			if(m_PlayerOnePressed == true || m_PlayerTwoPressed == true)
+			// Start the pre-drawing countdown; once finished, the block above counts the restart
+			if((m_PlayerOnePressed == true || m_PlayerTwoPressed == true) && m_Finished == false)
 			{
 				m_Timer += Time.deltaTime;
 			}
@@ -1140,7 +1140,7 @@ public class MiniGame_Duel : MonoBehaviour
 		if(m_CurrentState == eGameState.Game)
 		{
 			// Handle player one
-			m_PlayerOneSelectionObject.GetComponent<NavMeshAgent>().SetDestination(m_SelectionPlayerOne.transform.position);
+			m_PlayerOneSelectionObject.GetComponent<NavMeshAgent>().SetDestination((m_IsSinglePlayer ? m_SelectionSinglePlayer : m_SelectionPlayerOne).transform.position);
 			
 			// Check single or multiplayer mode as we need to handle the second player
 			if(!m_IsSinglePlayer)
@@ -1183,12 +1183,15 @@ public class MiniGame_Duel : MonoBehaviour
 	
 	public void SwitchToGame()
 	{
+		// Setup the current characters first, so the new game upload counts the opponent picked
+		SetupCharacters();
+		
 		// These steps happen only when starting from selection: walking the characters off and
 		// uploading the new match. The scores below are reset on every call.
 		if(m_CurrentState == eGameState.Selection)
 		{
 			// Handle player one
-			m_PlayerOneSelectionObject.GetComponent<NavMeshAgent>().SetDestination(m_SelectionPlayerOneOff.transform.position);
+			m_PlayerOneSelectionObject.GetComponent<NavMeshAgent>().SetDestination((m_IsSinglePlayer ? m_SelectionSinglePlayerOff : m_SelectionPlayerOneOff).transform.position);
 			// Keeps the characters facing the same way while they walk off.
 			m_PlayerOneSelectionObject.GetComponent<NavMeshAgent>().updateRotation = false;
 			
@@ -1222,9 +1225,6 @@ public class MiniGame_Duel : MonoBehaviour
 		game.m_TransitionTime = m_TransitionTime;
 		game.m_PosTransition = m_TransitionCurve;
 		game.m_RotTransition = m_TransitionCurve;
-		
-		// Setup the current characters
-		SetupCharacters();
 		
 		// Now make sure the game is setup
 		ResetGame();

@@ -32,6 +32,8 @@ public class PathFollower : MonoBehaviour {
 			m_CurrentNode = m_PathToUse.Nodes[0];
 			m_Agent.SetDestination(m_CurrentNode.transform.position);
 		}
+		// The first node is idled at like the others.
+		m_Timer = m_CurrentNode.m_TimeToIdleAtNode;
 	}
 
 	private void FixedUpdate() {
