@@ -75,7 +75,8 @@ public static class Program
 
 	/// <summary>
 	/// The camera's target once it has come to rest, the characters at the selection marks, the
-	/// key texts with the scores and reaction times, and the addresses opened.
+	/// key texts with the scores and reaction times while the game's interface is on, and the
+	/// addresses opened.
 	/// </summary>
 	private static void Show(MiniGame_Duel a_Duel)
 	{
@@ -94,9 +95,12 @@ public static class Program
 				.Select(character => mark.name + ": " + character.name.Replace("(Clone)", string.Empty))));
 		Report(ref m_ShownMarks, "At the marks: " + (marks.Length > 0 ? marks : "no one"), null);
 
-		string texts = "Keys: " + a_Duel.m_PlayerOneKey.text + " | " + a_Duel.m_PlayerTwoKey.text
-			+ "   Scores: " + a_Duel.m_PlayerOneScore.text + " - " + a_Duel.m_PlayerTwoScore.text;
-		Report(ref m_ShownTexts, texts, "   Reactions: " + a_Duel.m_PlayerOneReaction.text + " | " + a_Duel.m_PlayerTwoReaction.text);
+		if (a_Duel.m_InGameUI.activeSelf)
+		{
+			string texts = "Keys: " + a_Duel.m_PlayerOneKey.text + " | " + a_Duel.m_PlayerTwoKey.text
+				+ "   Scores: " + a_Duel.m_PlayerOneScore.text + " - " + a_Duel.m_PlayerTwoScore.text;
+			Report(ref m_ShownTexts, texts, "   Reactions: " + a_Duel.m_PlayerOneReaction.text + " | " + a_Duel.m_PlayerTwoReaction.text);
+		}
 
 		for (; m_ShownURLs < Application.OpenedURLs.Count; ++m_ShownURLs)
 		{
