@@ -74,9 +74,14 @@ public class DuelTests : SceneTest
 			.Single(target => Vector3.Distance(target.transform.position, m_Duel.m_Camera.transform.position) < 0.01f).name;
 	}
 
+	private static Animator[] At(GameObject a_Mark)
+	{
+		return Object.FindObjectsOfType<Animator>().Where(character => Vector3.Distance(character.transform.position, a_Mark.transform.position) < 0.05f).ToArray();
+	}
+
 	private static string StandingAt(GameObject a_Mark)
 	{
-		return string.Join(",", Object.FindObjectsOfType<Animator>().Where(character => Vector3.Distance(character.transform.position, a_Mark.transform.position) < 0.05f).Select(character => character.name));
+		return string.Join(",", At(a_Mark).Select(character => character.name));
 	}
 
 	private string Scores()
@@ -176,6 +181,8 @@ public class DuelTests : SceneTest
 		EngineLoop.Run(0.2f, Key(m_Duel.m_PlayerOneKey));
 		Assert.Equal("Win 1 - 0 Lose", Scores());
 		Assert.NotEqual("0.000", m_Duel.m_PlayerOneReaction.text);
+		Assert.True(At(m_Duel.m_GamePlayerOne).Single().GetBool("IsShooting") && At(m_Duel.m_GamePlayerTwo).Single().GetBool("IsDead"));
+		Assert.False(At(m_Duel.m_GamePlayerOne).Single().GetBool("IsDead"));
 
 		EngineLoop.Run(3.5f);
 		EngineLoop.Step(0.02f, Key(m_Duel.m_PlayerTwoKey));

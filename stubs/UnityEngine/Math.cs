@@ -24,7 +24,7 @@ namespace UnityEngine
 		public static Vector3 zero { get { return new Vector3(0.0f, 0.0f, 0.0f); } }
 		public static Vector3 up { get { return new Vector3(0.0f, 1.0f, 0.0f); } }
 		public float magnitude { get { return (float)Math.Sqrt(x * x + y * y + z * z); } }
-		public Vector3 normalized { get { return magnitude > 1e-5f ? this * (1.0f / magnitude) : zero; } }
+		internal Vector3 normalized { get { return magnitude > 1e-5f ? this * (1.0f / magnitude) : zero; } }
 
 		// -- Main Functions
 		public static float Distance(Vector3 a_From, Vector3 a_To)
