@@ -71,7 +71,7 @@ namespace UnityEngine
 	}
 
 	/// <summary>
-	/// An axis-aligned box of a_Size around its object's position.
+	/// An axis-aligned box of the given size around its object's position.
 	/// </summary>
 	public class BoxCollider : Collider
 	{
