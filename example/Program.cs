@@ -89,8 +89,9 @@ public static class Program
 		}
 		m_LastCameraPosition = cameraPosition;
 
+		Animator[] characters = Object.FindObjectsOfType<Animator>();
 		string marks = string.Join(", ", new[] { a_Duel.m_SelectionSinglePlayer, a_Duel.m_SelectionPlayerOne, a_Duel.m_SelectionPlayerTwo }
-			.SelectMany(mark => Object.FindObjectsOfType<Animator>()
+			.SelectMany(mark => characters
 				.Where(character => Vector3.Distance(character.transform.position, mark.transform.position) < 0.05f)
 				.Select(character => mark.name + ": " + character.name.Replace("(Clone)", string.Empty))));
 		Report(ref m_ShownMarks, "At the marks: " + (marks.Length > 0 ? marks : "no one"), null);

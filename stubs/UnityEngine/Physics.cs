@@ -131,6 +131,7 @@ namespace UnityEngine
 			}
 
 			List<BoxCollider> colliders = EngineLoop.Live<BoxCollider>();
+			List<Rigidbody> bodies = colliders.Select(current => current.Body).ToList();
 			HashSet<(BoxCollider, BoxCollider)> contacts = new HashSet<(BoxCollider, BoxCollider)>();
 			for (int i = 0; i < colliders.Count; ++i)
 			{
@@ -138,8 +139,8 @@ namespace UnityEngine
 				{
 					BoxCollider first = colliders[i];
 					BoxCollider second = colliders[j];
-					Rigidbody firstBody = first.Body;
-					Rigidbody secondBody = second.Body;
+					Rigidbody firstBody = bodies[i];
+					Rigidbody secondBody = bodies[j];
 					if ((firstBody == null && secondBody == null) || firstBody == secondBody || first.Gap(second.transform.position, second.size * 0.5f).magnitude > 0.0f)
 					{
 						continue;
