@@ -64,8 +64,6 @@ public class Actor : MonoBehaviour
 	{
 		m_IsRemovable = true;
 
-		OnShutdown();
-
 		Destroy(this.gameObject);
 	}
 }

@@ -586,7 +586,7 @@ public class MiniGame_Duel : MonoBehaviour
 			if(m_IsSinglePlayer == false)
 			{
 				// Check Correct Player Input
-				if(Input.GetKeyDown(m_PlayerTwoInput))
+				if(m_PlayerTwoMisses < 4 && Input.GetKeyDown(m_PlayerTwoInput))
 				{
 					m_PlayerTwoPressed = true;
 				}

@@ -22,10 +22,20 @@ public class ComponentTests : SceneTest
 		}
 	}
 
+	private class Counted : Entity
+	{
+		public int m_Shutdowns;
+
+		protected override void OnShutdown()
+		{
+			m_Shutdowns++;
+		}
+	}
+
 	[Fact]
 	public void EntityIsRemovedOnceAtTheEndOfTheFrameItsHealthRunsOut()
 	{
-		Entity entity = Make<Entity>("Entity");
+		Counted entity = Make<Counted>("Entity");
 		EngineLoop.Step(0.1f);
 		entity.Damage(50);
 		entity.Heal(10);
@@ -36,6 +46,7 @@ public class ComponentTests : SceneTest
 		EngineLoop.Step(0.1f);
 		Assert.True(entity == null);
 		Assert.Empty(Object.FindObjectsOfType<Entity>());
+		Assert.Equal(1, entity.m_Shutdowns);
 	}
 
 	[Fact]

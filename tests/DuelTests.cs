@@ -205,6 +205,7 @@ public class DuelTests : SceneTest
 		string[] wrongTwo = "yuiopghjklbnm".Select(key => key.ToString()).Where(key => key != playerTwo).ToArray();
 
 		EngineLoop.Run(0.2f, wrongOne.Take(3).Concat(wrongTwo.Take(4)).ToArray());
+		EngineLoop.Run(0.2f, playerTwo);
 		Assert.Equal(playerOne.ToUpper() + " 0 - 0 " + playerTwo.ToUpper(), Scores());
 		EngineLoop.Run(0.2f, wrongOne[3]);
 		EngineLoop.Run(0.2f, playerOne, playerTwo);
