@@ -1231,7 +1231,7 @@ public class MiniGame_Duel : MonoBehaviour
 	}
 	#endregion
 
-	#region Rum
+	#region Effect Methods
 	private IEnumerator DoubleCollision()
 	{
 		// Waits slightly longer than the 0.1-second shot coroutines, so the collision appears
