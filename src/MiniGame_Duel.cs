@@ -1279,7 +1279,7 @@ public class MiniGame_Duel : MonoBehaviour
 	}
 	#endregion
 	
-	#region Web Variables
+	#region Web Methods
 	private IEnumerator CheckWebConnection()
 	{
 		WWW connectionCheckLink = new WWW(m_URLCheckConnection);
